@@ -348,9 +348,9 @@ namespace AntennaSwitch_RunOnce
         sProcess.EnableRaisingEvents = true;
         sProcess.StartInfo.CreateNoWindow = true;
         sProcess.Start();
-        // Stdout is read to the end before waiting for exit, so a full output pipe cannot block
-        // the child. Stderr is redirected but never read, so a child writing a lot to stderr could
-        // stall here.
+        // Stderr is drained in the background and stdout is read to the end before waiting for
+        // exit, so neither full pipe can block the child.
+        sProcess.BeginErrorReadLine();
         mStrOutput = sProcess.StandardOutput.ReadToEnd();
         sProcess.WaitForExit();
 

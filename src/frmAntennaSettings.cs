@@ -294,6 +294,7 @@ namespace AntennaSwitch_RunOnce
             RegistryKey localMachineHive = Registry.LocalMachine;
             RegistryKey rkSubKey = localMachineHive.CreateSubKey(runOnceKey);
             rkSubKey.SetValue("ExternalAntenna", value);
+            rkSubKey.Close();
 
         }
 
@@ -354,7 +355,9 @@ namespace AntennaSwitch_RunOnce
         mStrOutput = sProcess.StandardOutput.ReadToEnd();
         sProcess.WaitForExit();
 
-        return sProcess.ExitCode;
+        int nExitCode = sProcess.ExitCode;
+        sProcess.Dispose();
+        return nExitCode;
    }
 
     public string getOutput()

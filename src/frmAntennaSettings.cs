@@ -25,7 +25,7 @@ namespace AntennaSwitch_RunOnce
             rc.RunWithRedirect(getCmdline(), "");
             string strOutput = rc.getOutput();
 
-            ArrayList upper = getUpperlAntennaOptions(strOutput);
+            ArrayList upper = getUpperAntennaOptions(strOutput);
             if (upper.Count <= 1)
             {
                 cmbUpper.Enabled = false;
@@ -37,7 +37,7 @@ namespace AntennaSwitch_RunOnce
                 cmbUpper.ValueMember = "ShortName";
             }
         
-            ArrayList lower = getLowerlAntennaOptions(strOutput);
+            ArrayList lower = getLowerAntennaOptions(strOutput);
             if (lower.Count <= 1)
             {
                 cmbLower.Enabled = false;
@@ -69,7 +69,7 @@ namespace AntennaSwitch_RunOnce
 
         }
 
-        private ArrayList getUpperlAntennaOptions(string consoleOutput)
+        private ArrayList getUpperAntennaOptions(string consoleOutput)
         {
                 ArrayList options = new ArrayList();
                 // Index 0 is an empty placeholder, so Count <= 1 means the utility reported no
@@ -89,7 +89,7 @@ namespace AntennaSwitch_RunOnce
                 return options;
         }
 
-        private ArrayList getLowerlAntennaOptions(string consoleOutput)
+        private ArrayList getLowerAntennaOptions(string consoleOutput)
         {
             ArrayList options = new ArrayList();
             options.Add(new Antenna("", ""));

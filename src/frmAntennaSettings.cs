@@ -291,8 +291,7 @@ namespace AntennaSwitch_RunOnce
             // again replaces the earlier entry instead of adding another.
             string runOnceKey ="Software\\Microsoft\\Windows\\CurrentVersion\\RunOnce";
 
-            RegistryKey localMachineHive = Registry.LocalMachine;
-            RegistryKey rkSubKey = localMachineHive.CreateSubKey(runOnceKey);
+            RegistryKey rkSubKey = Registry.LocalMachine.CreateSubKey(runOnceKey);
             rkSubKey.SetValue("ExternalAntenna", value);
             rkSubKey.Close();
 
